@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Copies the target's position each frame, and its forward direction when faceForward is set.
+/// </summary>
+public class FollowTransform : MonoBehaviour {
+	public Transform targetTransform;
+	public bool faceForward;
+
+	private Transform thisTransform;
+
+	// Use this for initialization
+	void Start () {
+		thisTransform = transform;
+	}
+
+	public void SetTarget(Transform obj){
+		Debug.Log("Assigning Object");
+		targetTransform = obj;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Nothing moves until both transforms exist, so a null target is a no-op.
+		if (thisTransform != null && targetTransform != null) {
+			thisTransform.position = targetTransform.position;
+			if( faceForward ){
+				thisTransform.forward = targetTransform.forward ;
+			}
+		}
+	}
+}
