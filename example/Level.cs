@@ -116,6 +116,8 @@ public class Level {
 		level.enemyArea = AreaOf("EnemyArea", Area.AreaType.EnemyWithGUN, out Transform paths);
 		iTweenPath jeepPath = Path(paths, "JeepPath", 0.05f, new Vector3(40, 0, 80), new Vector3(0, 0, 70), new Vector3(-40, 0, 80));
 		jeepPath.canContainSingleEnemyVehicle = jeepPath.isLeft = true;
+		iTweenPath rightPath = Path(paths, "RightJeepPath", 0.05f, new Vector3(-40, 0, 95), new Vector3(40, 0, 95));
+		rightPath.canContainSingleEnemyVehicle = rightPath.isRight = true;
 		Path(paths, "SoldierPath", 0.2f, new Vector3(-30, 0, 50), new Vector3(-10, 0, 40)).giveFeedBackOnStop = true;
 		Path(paths, "CrowdPath", 0, new Vector3(10, 0, 50), new Vector3(25, 0, 35)).canContainMultipleEnemyVehicles = true;
 		level.enemyArea.enemy_prefab = new[] { level.soldier, level.jeep };

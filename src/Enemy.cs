@@ -401,9 +401,11 @@ public class Enemy : MonoBehaviour {
 	}
 	
 	public void Pause(){
+		GetComponent<EnemyFiring>().enabled = false;
 	}
 	
 	public void Resume(){
+		GetComponent<EnemyFiring>().enabled = true;
 	}
 	
 	/// <summary>

@@ -62,9 +62,9 @@ public class EnemyFiring : MonoBehaviour {
 				rightFireMuzzel.SetActive(true);
 				leftFireMuzzel.SetActive(true);
 			}
-			// totalBulletToFire+1 shots are fired per burst because the count starts at 0.
+			// The count starts at 0, so the burst ends on shot number totalBulletToFire.
 			// Random.Range(0,10) returns 0 to 9, so values 5 to 9 mean half of bursts deal damage.
-			if(toggleCount >= totalBulletToFire){
+			if(toggleCount >= totalBulletToFire - 1){
 				FiringTime.Stop();
 				selectedBullet = Random.Range(0, 10);
 				if(selectedBullet>4){
