@@ -6,7 +6,7 @@ using UnityEngine;
 public class Level {
 	public FPS player;
 	public Area enemyArea, civilianArea;
-	public GameObject soldier, jeep, car;
+	public GameObject soldier, jeep, car, bullet;
 
 	/// <summary>An empty scene, and the game's state as a level starts.</summary>
 	public static void Reset() {
@@ -22,6 +22,12 @@ public class Level {
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
 		go.transform.localPosition = new Vector3(x, y, z);
+		return go;
+	}
+
+	static GameObject Sound(string name) {
+		GameObject go = Make(name);
+		go.AddComponent<AudioSource>();
 		return go;
 	}
 
@@ -55,8 +61,8 @@ public class Level {
 		enemy.enemyHealthBar = Make("bar", Make("enemyhealth", root.transform, 0, 2.5f, 0).transform);
 		EnemyFiring firing = root.AddComponent<EnemyFiring>();
 		firing.prefab_fireEffect = Make("FireEffect", root.transform, 0, 1.2f, 1);
-		firing.fireAudio = Make("FireSound", root.transform);
-		firing.fireAudio.AddComponent<AudioSource>();
+		firing.fireAudio = Sound("FireSound");
+		firing.fireAudio.transform.parent = root.transform;
 		firing.StartTimeDelay = 4;
 		firing.FireTimeDelay = 0.2f;
 		firing.totalBulletToFire = 5;
@@ -85,8 +91,8 @@ public class Level {
 		Level level = new Level();
 		Tagged("Timer", "Timer").AddComponent<Timer>();
 		Tagged("fireTimer", "fireTimer").AddComponent<Timer>();
-		Make("blastSound").AddComponent<AudioSource>();
-		Make("HeadshotText", null, 0, 5, 10).AddComponent<MeshRenderer>();
+		Sound("blastSound");
+		Make("HeadshotText", null, 0, 5, 10).AddComponent<MeshRenderer>().material.color.a = 0;
 		GameObject weapon = Make(GameConstants.SelectedWeaponName, null, 0, 2, 0);
 		level.player = weapon.AddComponent<FPS>();
 		GameObject eye = Make("Main Camera", weapon.transform);
@@ -94,6 +100,21 @@ public class Level {
 		eye.AddComponent<Camera>();
 		GameObject explosion = Make("Explosion", null, 0, -100, 0);
 		explosion.AddComponent<ParticleSystem>();
+		GameObject impact = Make("impactBlood", null, 0, -100, 0);
+		impact.AddComponent<ParticleSystem>();
+		Make("Drops", impact.transform).AddComponent<ParticleSystem>();
+		Engine.resources["Models/BulletImpacts/Resources/effects/impactBlood"] = impact;
+		Engine.resources["Images/deerwounded"] = new Texture2D(1, 1) { name = "deerwounded" };
+
+		level.bullet = Make("Bullet", null, 0, 2, 1);
+		level.bullet.AddComponent<Rigidbody>();
+		level.bullet.AddComponent<SphereCollider>().radius = 0.1f;
+		Make("Mesh", level.bullet.transform).AddComponent<MeshRenderer>();
+		Make("BulletCamera", level.bullet.transform).AddComponent<Camera>().gameObject.SetActive(false);
+		Make("Deer", level.bullet.transform).AddComponent<MeshRenderer>().gameObject.SetActive(false);
+		Bullet shot = level.bullet.AddComponent<Bullet>();
+		shot.bulletBloodImpactAudio = Sound("bloodImpactSound");
+		shot.enemyDeathAudio = Sound("enemyDeathSound");
 
 		level.soldier = Prefab("Soldier", "Untagged", 1);
 		Make("Model", level.soldier.transform).AddComponent<Animation>();

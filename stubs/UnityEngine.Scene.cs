@@ -80,7 +80,7 @@ namespace UnityEngine {
 
 		public GameObject gameObject => this;
 		public Transform transform => (Transform)components[0];
-		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => activeSelf = value;
 
 		public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
@@ -153,16 +153,16 @@ namespace UnityEngine {
 		}
 
 		public Vector3 position {
-			get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
-			set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
+			get => parent is null ? localPosition : parent.position + parent.rotation * localPosition;
+			set => localPosition = parent is null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
 		}
 		public Quaternion rotation {
-			get => parent == null ? localRotation : parent.rotation * localRotation;
-			set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
+			get => parent is null ? localRotation : parent.rotation * localRotation;
+			set => localRotation = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
 		}
 		public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 		public Vector3 up => rotation * Vector3.up;
-		public Transform root => parent == null ? this : parent.root;
+		public Transform root => parent is null ? this : parent.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public Transform Find(string name) => children.FirstOrDefault(c => c.name == name);

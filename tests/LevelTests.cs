@@ -12,11 +12,11 @@ using Xunit;
 public class LevelTests {
 	readonly Level level = Level.Build();
 
-	static List<Enemy> Enemies(Area area) =>
+	internal static List<Enemy> Enemies(Area area) =>
 		UnityEngine.Object.FindObjectsOfType(typeof(Enemy)).Cast<Enemy>().Where(e => e.GetArea() == area).ToList();
 
 	/// <summary>Leaves only that path of the enemy area open and plays until an enemy has started on it.</summary>
-	Enemy Spawn(string pathName) {
+	internal static Enemy Spawn(Level level, string pathName) {
 		foreach (iTweenPath p in level.enemyArea.GetComponentsInChildren<iTweenPath>())
 			if (p.name != pathName) p.canContainSingleEnemyVehicle = p.canContainMultipleEnemyVehicles = p.giveFeedBackOnStop = false;
 		while (Enemies(level.enemyArea).Count == 0) Engine.Frame();
@@ -73,7 +73,7 @@ public class LevelTests {
 
 	[Fact]
 	public void AnEnemyWalksItsPathWaitsBehindABoxAndLeavesAtTheEndFreeingThePath() {
-		Enemy jeep = Spawn("JeepPath");
+		Enemy jeep = Spawn(level, "JeepPath");
 		Engine.Play(1);
 		Vector3 at = jeep.transform.position;
 		Assert.True(Vector3.Distance(at, iTween.PointOnPath(jeep.paths, 0.05f)) < 0.1f);
@@ -97,7 +97,7 @@ public class LevelTests {
 
 	[Fact]
 	public void ASoldierFiresBurstsThatWearThePlayerDownAndTheEndStopsTheGame() {
-		Enemy soldier = Spawn("SoldierPath");
+		Enemy soldier = Spawn(level, "SoldierPath");
 		float start = Time.time;
 		List<float> shots = new List<float>();
 		int health = level.player.health;
@@ -121,7 +121,7 @@ public class LevelTests {
 
 	[Fact]
 	public void EachHitTakesTheKillPowerOffTheHealthBar() {
-		Enemy soldier = Spawn("SoldierPath");
+		Enemy soldier = Spawn(level, "SoldierPath");
 		soldier.decreaseHealth();
 		Assert.Equal(4, soldier.GetHealth());
 		Assert.Equal(0.67f, soldier.enemyHealthBar.transform.localScale.x, 2);
@@ -132,7 +132,7 @@ public class LevelTests {
 
 	[Fact]
 	public void KillingASoldierCountsOnceHidesItsBarStopsItsFireAndPinsItsDeath() {
-		Enemy soldier = Spawn("SoldierPath");
+		Enemy soldier = Spawn(level, "SoldierPath");
 		Transform model = soldier.transform.GetChild(0);
 		Vector3 fell = model.position;
 		soldier.HitMe();
@@ -150,7 +150,7 @@ public class LevelTests {
 
 	[Fact]
 	public void KillingAJeepLeavesAnExplosionAndFreesItsPath() {
-		Enemy jeep = Spawn("JeepPath");
+		Enemy jeep = Spawn(level, "JeepPath");
 		jeep.HitMe();
 		Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 		Assert.True(GameObject.Find("blastSound").audio.isPlaying);
