@@ -21,10 +21,9 @@ public class DeerMovementScript : MonoBehaviour {
 			Transform deer = deers[i];
 			deer.GetChild(0).animation.Stop();
 			Vector3 pos = movePos[i];
-			float dist = Vector3.Distance (transform.position, pos);
+			float dist = Vector3.Distance (deer.position, pos);
 			float speed = 2.0f;
-			// Distance is measured from this object, not from each deer, so for example 10 units
-			// gives 5 s whatever the deer's own start.
+			// Distance is measured from each deer, so for example 10 units gives 5 s.
 			float tim = dist/speed;
 			iTween.MoveTo(deer.gameObject,iTween.Hash("position",pos,"time",tim,"easetype", iTween.EaseType.linear));
 		}
@@ -40,7 +39,7 @@ public class DeerMovementScript : MonoBehaviour {
 		foreach(GameObject deer in GameObject.FindGameObjectsWithTag("Deer")){
 			// Enemy.tag selects the flee point, so it must be a valid index into fleePoint.
 			Vector3 pos = fleePoint[deer.GetComponent<Enemy>().tag].position;
-			float dist = Vector3.Distance (transform.position, pos);
+			float dist = Vector3.Distance (deer.transform.position, pos);
 			float speed = 10.0f;
 			float tim = dist/speed;
 			iTween.MoveTo(deer,iTween.Hash("position",pos,"time",tim,"easetype", iTween.EaseType.linear, "oncomplete", "gameOver"));

@@ -325,9 +325,8 @@ public class Enemy : MonoBehaviour {
 		int size = paths.Length;
 		print("path size is " + size);
 		string nextFunc = "moveDeer";
-		// The last move targets paths[size-2] and then destroys the deer, so the final point is
-		// never reached and at least two points are needed.
-		if(subPathNum == (size-2)){
+		// The move to the last point, paths[size-1], destroys the deer when it ends.
+		if(subPathNum == (size-1)){
 			nextFunc = "destroyDeer";
 		}
 		
