@@ -1,6 +1,7 @@
 // Stand-in for iTween, the tweening library the scripts call, written here from its callers; not
 // its code. A tween is a component on the tweened object that plays over game time; a new tween of
-// the same kind on an object ends the one before. Eases: linear and easeOutElastic.
+// the same kind on an object ends the one before, unless it asks for just the same. Eases: linear
+// and easeOutElastic.
 using System;
 using System.Collections;
 using System.Linq;
@@ -44,7 +45,8 @@ public class iTween : MonoBehaviour {
 	public static void FadeTo(GameObject target, Hashtable args) => Launch(target, "fade", args);
 
 	static void Launch(GameObject target, string kind, Hashtable args) {
-		foreach (iTween old in target.components.OfType<iTween>().Where(t => t.kind == kind)) {
+		foreach (iTween old in target.components.OfType<iTween>().Where(t => t.kind == kind && t.enabled).ToList()) {
+			if (old.args.Count == args.Count && args.Keys.Cast<object>().All(k => Equals(args[k], old.args[k]))) return;
 			old.enabled = false;
 			Destroy(old);
 		}
