@@ -111,23 +111,22 @@ namespace UnityEngine {
 	public class Animation : Behaviour, IEnumerable {
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool isPlaying { get; private set; }
 
 		public AnimationState this[string name] => states.TryGetValue(name, out AnimationState s) ? s : states[name] = new AnimationState();
 
 		public bool Play(string animation, PlayMode mode = PlayMode.StopAll) {
 			_ = this[animation];
 			clip = new AnimationClip { name = animation };
-			return isPlaying = true;
+			return true;
 		}
 
-		public void Stop() => isPlaying = false;
+		public void Stop() { }
 		public IEnumerator GetEnumerator() => states.Values.GetEnumerator();
 	}
 
 	public static class Resources {
 		public static Object Load(string path) => Engine.resources.TryGetValue(path, out Object o) ? o : null;
-		public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance.IsInstanceOfType(Load(path)) ? Load(path) : null;
+		public static Object Load(string path, Type systemTypeInstance) => Load(path) is Object o && systemTypeInstance.IsInstanceOfType(o) ? o : null;
 	}
 
 	public static class PlayerPrefs {

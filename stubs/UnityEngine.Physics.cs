@@ -18,13 +18,10 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public float distance;
-		public Vector3 point;
 		public SphereCollider collider;
 	}
 
-	public struct ContactPoint {
-		public Vector3 point;
-	}
+	public struct ContactPoint { }
 
 	public class Collision {
 		public SphereCollider collider;
@@ -47,7 +44,7 @@ namespace UnityEngine {
 				if (toCenter.magnitude <= s.radius || along < 0 || offSquared > s.radius * s.radius) continue;
 				float t = along - (float)System.Math.Sqrt(s.radius * s.radius - offSquared);
 				if (t <= distance && (hitInfo.collider == null || t < hitInfo.distance))
-					hitInfo = new RaycastHit { distance = t, point = origin + d * t, collider = s };
+					hitInfo = new RaycastHit { distance = t, collider = s };
 			}
 			return hitInfo.collider != null;
 		}
@@ -75,9 +72,8 @@ namespace UnityEngine {
 		}
 
 		static void Touch(string message, SphereCollider a, SphereCollider b) {
-			ContactPoint[] at = { new ContactPoint { point = (a.worldCenter + b.worldCenter) * 0.5f } };
-			if (a) a.gameObject.SendMessage(message, new Collision { collider = b, contacts = at });
-			if (b) b.gameObject.SendMessage(message, new Collision { collider = a, contacts = at });
+			if (a) a.gameObject.SendMessage(message, new Collision { collider = b, contacts = new ContactPoint[1] });
+			if (b) b.gameObject.SendMessage(message, new Collision { collider = a, contacts = new ContactPoint[1] });
 		}
 	}
 }

@@ -224,7 +224,7 @@ namespace UnityEngine {
 		static readonly List<Routine> routines = new List<Routine>();
 		/// <summary>What Resources.Load finds under each path.</summary>
 		public static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
-		public static int frameCount;
+		static int frameCount;
 
 		/// <summary>An empty scene at time 0.</summary>
 		public static void Reset() {
