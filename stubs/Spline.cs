@@ -17,19 +17,19 @@ public static class Spline {
 	public static Vector3 MoveOnPath(Path path, Vector3 currentPosition, ref float t, float speed, int traceResolution,
 		EasingType easing, bool loop, bool useCache) {
 		Vector3[] samples = new Vector3[traceResolution + 1];
+		float[] steps = new float[traceResolution + 1];
 		float length = 0;
 		for (int i = 0; i <= traceResolution; i++) {
 			samples[i] = iTween.PointOnPath(path.points, (float)i / traceResolution);
-			if (i > 0) length += Vector3.Distance(samples[i - 1], samples[i]);
+			if (i > 0) length += steps[i] = Vector3.Distance(samples[i - 1], samples[i]);
 		}
 		if (length <= 0) return samples[0];
 		t += speed * Time.deltaTime / length;
 		t = loop ? t % 1f : Mathf.Clamp01(t);
 		float left = t * length;
 		for (int i = 1; i <= traceResolution; i++) {
-			float step = Vector3.Distance(samples[i - 1], samples[i]);
-			if (left <= step) return samples[i - 1] + (samples[i] - samples[i - 1]) * (step > 0 ? left / step : 0);
-			left -= step;
+			if (left <= steps[i]) return samples[i - 1] + (samples[i] - samples[i - 1]) * (steps[i] > 0 ? left / steps[i] : 0);
+			left -= steps[i];
 		}
 		return samples[traceResolution];
 	}

@@ -31,13 +31,11 @@ namespace UnityEngine {
 	public static class Physics {
 		internal static readonly HashSet<(SphereCollider, SphereCollider)> contacts = new HashSet<(SphereCollider, SphereCollider)>();
 
-		static List<SphereCollider> Colliders() => Engine.Live().SelectMany(g => g.components.OfType<SphereCollider>()).ToList();
-
 		/// <summary>The nearest sphere along the ray; a sphere that holds the origin is passed over.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity) {
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
-			foreach (SphereCollider s in Colliders()) {
+			foreach (SphereCollider s in Engine.Live<SphereCollider>()) {
 				Vector3 toCenter = s.worldCenter - origin;
 				float along = Vector3.Dot(toCenter, d);
 				float offSquared = Vector3.Dot(toCenter, toCenter) - along * along;
@@ -54,9 +52,9 @@ namespace UnityEngine {
 		/// spheres of different objects, one of them with a Rigidbody, start and stop touching.
 		/// </summary>
 		internal static void Step() {
-			foreach (Rigidbody body in Engine.Live().SelectMany(g => g.components.OfType<Rigidbody>()).Where(b => !b.isKinematic).ToList())
+			foreach (Rigidbody body in Engine.Live<Rigidbody>().Where(b => !b.isKinematic))
 				body.transform.position += body.velocity * Time.deltaTime;
-			List<SphereCollider> all = Colliders();
+			List<SphereCollider> all = Engine.Live<SphereCollider>();
 			HashSet<(SphereCollider, SphereCollider)> touching = new HashSet<(SphereCollider, SphereCollider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++) {

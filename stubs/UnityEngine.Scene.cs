@@ -26,7 +26,7 @@ namespace UnityEngine {
 		}
 
 		public static Object[] FindObjectsOfType(Type type) =>
-			Engine.Live().SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray<Object>();
+			Engine.Live<Component>().Where(type.IsInstanceOfType).ToArray<Object>();
 
 		/// <summary>
 		/// Clones the whole hierarchy with its components and their public fields; a reference to an
@@ -269,9 +269,11 @@ namespace UnityEngine {
 		}
 
 		internal static IEnumerable<GameObject> Live() => objects.Where(g => g.activeInHierarchy);
+		/// <summary>The components of that type on the active objects.</summary>
+		internal static List<T> Live<T>() => Live().SelectMany(g => g.components.OfType<T>()).ToList();
 
 		static List<MonoBehaviour> Behaviours() =>
-			Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+			Live<MonoBehaviour>().Where(b => b.enabled).ToList();
 
 		static void Send(string message) {
 			foreach (MonoBehaviour b in Behaviours().Where(b => b.started))
