@@ -90,7 +90,7 @@ public class Area : MonoBehaviour
 	public void ClearArea()
 	{
 		// Each enemy is removed as it is visited and i steps back, so the loop always ends with
-		// enemyArray empty. Each object is destroyed after 4 seconds.
+		// enemyArray empty and every path free. Each object is destroyed after 4 seconds.
 		for (int i = 0; i < enemyArray.Count; i++ )
 		   {
 			   GameObject go=enemyArray[i] as GameObject;
@@ -98,6 +98,7 @@ public class Area : MonoBehaviour
 			   
 			   e.HitMe();
 			   
+			   busyPathArray.Remove(e.GetPathNo());
 			   enemyArray.Remove(go);
 			   i--;
 			    Destroy(go, 4);

@@ -155,6 +155,7 @@ public class Bullet : MonoBehaviour {
 		StartCoroutine(EnableFiring());
 		
 		cam.transform.Translate(0,0,-25.0f);
+		if(targetEnemy)
 		cam.transform.LookAt(targetEnemy.transform);
 		
 		

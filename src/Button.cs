@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Touch button that scales up while pressed and raises TouchDown_Click_Event when released inside
-/// its bounds.
+/// Touch button that scales up while pressed and raises TouchDown_Click_Event when a press that
+/// began on it is released inside its bounds.
 /// </summary>
 public class Button : MonoBehaviour {
 	public Sprite texture1;
@@ -65,6 +65,7 @@ public class Button : MonoBehaviour {
 
 				}
 			} else if (Input.GetMouseButtonUp (0)) {
+				bool pressedHere = isTouchDown;
 				if (hasTexture) {
 					render.sprite = texture1;
 				}
@@ -72,7 +73,7 @@ public class Button : MonoBehaviour {
 					isTouchDown = false;
 					iTween.ScaleTo (gameObject, iTween.Hash ("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 				}
-				if (createRect ().Contains (test)) {
+				if (createRect ().Contains (test) && pressedHere) {
 					if (TouchDown_Click_Event != null)
 						TouchDown_Click_Event ();
 				}

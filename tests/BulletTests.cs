@@ -39,6 +39,14 @@ public class BulletTests {
 	}
 
 	[Fact]
+	public void ABulletWithoutATargetThatTouchesAHeadStillGoesAway() {
+		Transform head = LevelTests.Spawn(level, "SoldierPath").transform.Find("Head");
+		GameObject bullet = (GameObject)UnityEngine.Object.Instantiate(level.bullet, head.position, Quaternion.identity);
+		Engine.Play(2.1f);
+		Assert.True(bullet == null);
+	}
+
+	[Fact]
 	public void APausedBulletStandsStill() {
 		Bullet bullet = Launch(LevelTests.Spawn(level, "SoldierPath"));
 		Engine.Play(0.2f);

@@ -50,6 +50,10 @@ public class ControlTests {
 		Assert.Equal(1, clicks);
 		Assert.Same(up, go.GetComponent<SpriteRenderer>().sprite);
 		Assert.Equal(2, go.transform.localScale.x, 0.01);
+		Mouse(100, 100, true);
+		Mouse(1280, 720, true);
+		Mouse(1280, 720, false);
+		Assert.Equal(1, clicks);
 
 		button.SetActive(false);
 		Mouse(1280, 720, true);

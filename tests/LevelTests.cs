@@ -165,6 +165,8 @@ public class LevelTests {
 		Engine.Play(8);
 		List<Enemy> enemies = Enemies(level.enemyArea);
 		Assert.NotEmpty(enemies);
+		List<int> singlePaths = enemies.Select(e => e.GetPathNo()).Where(p => p < 3).ToList();
+		Assert.NotEmpty(singlePaths);
 		level.enemyArea.ClearArea();
 		Assert.All(enemies, e => Assert.True(e.isHit));
 		Assert.Empty((ArrayList)typeof(Area).GetField("enemyArray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level.enemyArea));
@@ -172,6 +174,8 @@ public class LevelTests {
 		Assert.All(enemies, e => Assert.True(e != null));
 		Engine.Play(0.2f);
 		Assert.All(enemies, e => Assert.True(e == null));
+		Engine.Play(8);
+		Assert.Contains(Enemies(level.enemyArea), e => singlePaths.Contains(e.GetPathNo()));
 	}
 
 	[Fact]
