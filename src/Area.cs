@@ -28,10 +28,10 @@ public class Area : MonoBehaviour
 	public GameObject[] vehicle_prefab;
     public GameObject previous_enemy_prefab;
 	private int random;
-	private int vah_random;
+	private int vehicle_random;
 	private float time;
 	
-	MainMenuScript mainMenul;
+	MainMenuScript mainMenu;
 	Timer enemyGenerationTimer,vehicleGenerationTimer;
 	
 	//Parameters
@@ -58,9 +58,9 @@ public class Area : MonoBehaviour
 			prefab_timer = GameObject.FindGameObjectWithTag("Timer");
 	   // Path numbers given to enemies index this array, so they follow the child order under
 	   // "Paths".
-	   int index= pathGameObject.childCount;
-	   paths=new iTweenPath[index];
-	   for(int i=0;i<index;i++)
+	   int pathCount= pathGameObject.childCount;
+	   paths=new iTweenPath[pathCount];
+	   for(int i=0;i<pathCount;i++)
 	   {
 		   
 		    iTweenPath getPath=pathGameObject.GetChild(i).GetComponent<iTweenPath>();
@@ -279,13 +279,13 @@ public class Area : MonoBehaviour
 		       {
 			    random= UnityEngine.Random.Range(0,paths.Length);
 				// vehicle_prefab must not be empty.
-				vah_random = UnityEngine.Random.Range(0, vehicle_prefab.Length);
+				vehicle_random = UnityEngine.Random.Range(0, vehicle_prefab.Length);
 				// When the drawn path gives feedback on stop, no vehicle spawns but the delay is
 				// still redrawn, so that cycle is spent.
 				if(!paths[random].GetComponent<iTweenPath>().giveFeedBackOnStop)
 			    {
 					
-				GameObject go= vehicle_prefab[vah_random];
+				GameObject go= vehicle_prefab[vehicle_random];
 					Debug.Log(go.name);
 				GameObject taxiGO=Instantiate(go,go.transform.position,Quaternion.identity)as GameObject;
 		     	Enemy enemy=taxiGO.GetComponent<Enemy>();
@@ -329,10 +329,10 @@ public class Area : MonoBehaviour
 	/// </summary>
 	private Timer CreateTimer(int delay_)
 	{
-		GameObject time=Instantiate(prefab_timer,Vector3.zero,Quaternion.identity)as GameObject;
-		Timer timing= (Timer)time.GetComponent("Timer");
-		timing.SetTimeDuration(delay_);
+		GameObject timerObject=Instantiate(prefab_timer,Vector3.zero,Quaternion.identity)as GameObject;
+		Timer newTimer= (Timer)timerObject.GetComponent("Timer");
+		newTimer.SetTimeDuration(delay_);
 		
-		return timing;
+		return newTimer;
 	}
 }

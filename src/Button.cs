@@ -40,9 +40,9 @@ public class Button : MonoBehaviour {
 	void Update () {
 		if (isActive) {
 			// Y is flipped so the point matches the top-left origin used by createRect.
-			Vector2 test = new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+			Vector2 touchPoint = new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 			if (Input.GetMouseButtonDown (0)) {
-				if (createRect ().Contains (test)) {
+				if (createRect ().Contains (touchPoint)) {
 					isTouchDown = true;
 					if (hasTexture) {
 						render.sprite = texture2;
@@ -52,7 +52,7 @@ public class Button : MonoBehaviour {
 			}
 
 			if (Input.GetMouseButton (0)) {
-				if (createRect ().Contains (test) && isTouchDown) {
+				if (createRect ().Contains (touchPoint) && isTouchDown) {
 					if (hasTexture) {
 						render.sprite = texture2;
 					}
@@ -73,7 +73,7 @@ public class Button : MonoBehaviour {
 					isTouchDown = false;
 					iTween.ScaleTo (gameObject, iTween.Hash ("x", px, "y", py, "time", 0.4f, "easetype", iTween.EaseType.easeOutElastic));
 				}
-				if (createRect ().Contains (test) && pressedHere) {
+				if (createRect ().Contains (touchPoint) && pressedHere) {
 					if (TouchDown_Click_Event != null)
 						TouchDown_Click_Event ();
 				}

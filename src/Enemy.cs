@@ -411,9 +411,9 @@ public class Enemy : MonoBehaviour {
 	/// Each call clones the object tagged "Timer", so one must exist in the scene.
 	/// </summary>
 	private Timer CreateTimer(int delay_){
-		GameObject aTime = (GameObject) Instantiate(timerPrefab, Vector3.zero, Quaternion.identity);
-		Timer xTime = (Timer) aTime.GetComponent("Timer");
-		xTime.SetTimeDuration(delay_);
-		return xTime;
+		GameObject timerObject = (GameObject) Instantiate(timerPrefab, Vector3.zero, Quaternion.identity);
+		Timer newTimer = (Timer) timerObject.GetComponent("Timer");
+		newTimer.SetTimeDuration(delay_);
+		return newTimer;
 	}
 }

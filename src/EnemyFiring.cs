@@ -21,7 +21,7 @@ public class EnemyFiring : MonoBehaviour {
 	public GameObject fireAudio;
 	private Enemy enemyScript;
 	private int selectedBullet;
-	private FPS healthDec;
+	private FPS player;
 	// Use this for initialization
 	void Start () {
 		prefab_timer = GameObject.FindGameObjectWithTag("fireTimer");
@@ -68,8 +68,8 @@ public class EnemyFiring : MonoBehaviour {
 				FiringTime.Stop();
 				selectedBullet = Random.Range(0, 10);
 				if(selectedBullet>4){
-					healthDec = (FPS) GameObject.Find(GameConstants.SelectedWeaponName).gameObject.GetComponent("FPS");
-					healthDec.DoDamage();
+					player = (FPS) GameObject.Find(GameConstants.SelectedWeaponName).gameObject.GetComponent("FPS");
+					player.DoDamage();
 				}
 				enemyFireTime.StartTimer();
 				// The first wait uses StartBeginTime, and later waits use StartTimeDelay.
@@ -87,9 +87,9 @@ public class EnemyFiring : MonoBehaviour {
 	/// Clones the object tagged "fireTimer", so Start fails without one.
 	/// </summary>
 	private Timer CreateTimer(float delay_){
-		GameObject aTime = (GameObject) Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
-		Timer xTime = (Timer) aTime.GetComponent("Timer");
-		xTime.SetTimeDuration(delay_);
-		return xTime;
+		GameObject timerObject = (GameObject) Instantiate(prefab_timer, Vector3.zero, Quaternion.identity);
+		Timer newTimer = (Timer) timerObject.GetComponent("Timer");
+		newTimer.SetTimeDuration(delay_);
+		return newTimer;
 	}
 }
