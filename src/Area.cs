@@ -63,8 +63,7 @@ public class Area : MonoBehaviour
 	   for(int i=0;i<pathCount;i++)
 	   {
 		   
-		    iTweenPath getPath=pathGameObject.GetChild(i).GetComponent<iTweenPath>();
-			paths[i]=getPath;
+			paths[i]=pathGameObject.GetChild(i).GetComponent<iTweenPath>();
 	   }
 	   
 	    // prefab_timer must already be found above, because CreateTimer instantiates it. Both

@@ -57,7 +57,7 @@ public class Bullet : MonoBehaviour {
 				// While paused or after game over the bullet still turns toward the target but
 				// stands still.
 				if (GameConstants.isGamePaused || GameConstants.isGameOver)
-				    rigidbody.velocity  = transform.TransformDirection(new Vector3(0,0, 0));
+				    rigidbody.velocity  = transform.TransformDirection(Vector3.zero);
 				else
 				   {
                       rigidbody.velocity  = transform.TransformDirection(new Vector3(0,0,speed));

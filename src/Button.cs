@@ -26,7 +26,7 @@ public class Button : MonoBehaviour {
 		Utils.makeMultiresObject(transform);
 		px = this.transform.localScale.x;
 		py = this.transform.localScale.y;
-		render = (SpriteRenderer)this.gameObject.GetComponent<SpriteRenderer>().renderer;
+		render = this.gameObject.GetComponent<SpriteRenderer>();
 	}
 
 	public void SetActive(bool s){

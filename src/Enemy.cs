@@ -100,7 +100,7 @@ public class Enemy : MonoBehaviour {
 		
 		timerPrefab = GameObject.FindGameObjectWithTag ("Timer");
 		// Throws in Start if no object has the selected weapon's name.
-		weapon = GameObject.Find(GameConstants.SelectedWeaponName + "");
+		weapon = GameObject.Find(GameConstants.SelectedWeaponName);
 		player = weapon.GetComponent<FPS>();
 		
 		rigidbodies = GetComponentsInChildren<Rigidbody>();
@@ -263,8 +263,7 @@ public class Enemy : MonoBehaviour {
 				
 				if(isFiring){
 					jeepGun.transform.LookAt(target_fps.position, target_fps.up);
-					EnemyFiring efire = this.gameObject.GetComponent<EnemyFiring>();
-					efire.enemyFireTime.StartTimer();
+					this.gameObject.GetComponent<EnemyFiring>().enemyFireTime.StartTimer();
 				}
 				
 				
@@ -313,8 +312,7 @@ public class Enemy : MonoBehaviour {
 		
 		// Pins the dying model about 1 unit above where it was hit, every frame.
 		if(isBulletHit && enemyType==EnemyType.EnemyStanding){
-			GameObject animGO = transform.GetChild(0).gameObject;
-			animGO.transform.position = new Vector3(deadEnemyPos.x,deadEnemyPos.y+1f,deadEnemyPos.z);
+			transform.GetChild(0).position = new Vector3(deadEnemyPos.x,deadEnemyPos.y+1f,deadEnemyPos.z);
 		}
 	}
 
